@@ -1,0 +1,9 @@
+namespace Quarovan.Geographic
+{
+    public interface IGeographicPoint
+    {
+        double X { get; set; }
+
+        double Y { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Quarovan.Geotechnics.WaternetCreator
+{
+    public enum PhreaticAdaptionType
+    {
+        None
+    }
+}

@@ -1,0 +1,8 @@
+using Quarovan.Geometry;
+
+namespace Quarovan.Geotechnics.WaternetCreator
+{
+    public class PhreaticLine : GeometryPointString
+    {
+    }
+}

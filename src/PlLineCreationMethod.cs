@@ -1,0 +1,8 @@
+namespace Quarovan.Geotechnics.WaternetCreator
+{
+    public enum PlLineCreationMethod
+    {
+        Offsets,
+        RingtoetsWti2017
+    }
+}

@@ -1,0 +1,8 @@
+namespace Quarovan.Standard.EventPublisher.Enum
+{
+    public enum EventType
+    {
+        BeforeChange,
+        AfterChange
+    }
+}

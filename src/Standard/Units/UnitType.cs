@@ -1,0 +1,9 @@
+namespace Quarovan.Standard.Units
+{
+    public enum UnitType
+    {
+        Level,
+        Length,
+        Unit
+    }
+}

@@ -1,0 +1,8 @@
+namespace Quarovan.Standard.Validation
+{
+    public enum ValidationResultType
+    {
+        Warning,
+        Error
+    }
+}

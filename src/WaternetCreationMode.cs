@@ -1,0 +1,9 @@
+namespace Quarovan.Geotechnics.WaternetCreator
+{
+    public enum WaternetCreationMode
+    {
+        CreateWaternet,
+        CreatePhreaticAndHeadLinesOnly,
+        FillInWaternetValues
+    }
+}
