@@ -1045,10 +1045,9 @@ namespace Quarovan.Geotechnics.WaternetCreator
                     }
                 }
 
-                // Any entry ends validation here, warnings included, so missing ditch or traffic
-                // load points alone skip every check below. The checks below read characteristic
-                // points and values that the checks above have confirmed.
-                if (validations.Count > 0)
+                // An error ends validation here; warnings do not. The checks below read
+                // characteristic points and values that the checks above have confirmed.
+                if (validations.Any(v => v.MessageType == ValidationResultType.Error))
                 {
                     return validations.ToArray();
                 }

@@ -59,9 +59,8 @@ namespace Quarovan.Geotechnics.WaternetCreator
 
         public double CalculateExtraHeight(double headOfPLLine, double upliftFactor)
         {
-            // Unlike the other two calculations, this one does not pass the oven-dry setting on to
-            // the calculator.
             var calculator = CreateSoilVolumeMassCalculator();
+            calculator.IsUseOvenDryUnitWeight = IsUseOvenDryUnitWeight;
             double totalStressForHigherLayers = calculator.Calculate();
 
             // Uses the lower of surface level and layer top, so the head is measured from wherever

@@ -36,6 +36,21 @@ namespace Quarovan.Geotechnics.WaternetCreator.Tests
             Assert.Empty(location.Validate());
         }
 
+        [Fact]
+        public void Validate_GoesOnPastWarnings()
+        {
+            var location = Dike.CreateLocation();
+            location.Surfaceline.CharacteristicPoints.Remove(CharacteristicPointType.DitchPolderSide);
+            location.WaterLevelRiverAverage = 4.5;
+            location.HeadInPLLine2Inwards = 4.5;
+            location.SoilProfile2D.Surfaces[2] = Dike.Layer(true, 0, -5, 50, -5, 50, -20, 0, -20);
+
+            var results = location.Validate();
+
+            Assert.Equal(new[] { ValidationResultType.Warning, ValidationResultType.Error, ValidationResultType.Error, ValidationResultType.Error }, results.Select(r => r.MessageType));
+            Assert.Equal(new[] { Dike.Text("DitchPointsNotComplete"), Dike.Text("AverageHighWaterLevelMoreThanWaterLevelRiver"), Dike.Text("SlopeOfHead2TooSteep"), Dike.Text("NoAquiferCompleteWidth") }, Texts(results));
+        }
+
         [Theory]
         [InlineData(double.NaN, double.NaN, "CoordinatesDrainageConstructionNotPresent")]
         [InlineData(40.0, 0.0, "DrainageConstructionMustBeSituatedBetweenDikeTopAndDikeToe")]

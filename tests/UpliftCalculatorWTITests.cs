@@ -42,5 +42,17 @@ namespace Quarovan.Geotechnics.WaternetCreator.Tests
             Assert.Equal(-5 + 90 / (1.2 * 9.81), CreateCalculator(0).CalculateHeadOfPLLine(1.2), 9);
         }
 
+        [Fact]
+        public void OvenDrySetting_AppliesToAllThreeCalculations()
+        {
+            // Above the phreatic level at -2 m the clay weighs 15 oven-dry instead of 17.
+            var calculator = CreateCalculator(-2);
+            calculator.IsUseOvenDryUnitWeight = true;
+            double stress = 2 * 15 + 3 * 18;
+
+            Assert.Equal(stress / (9.81 * 7), calculator.CalculateUpliftFactor(2.0), 9);
+            Assert.Equal((1.5 * 9.81 * 7 - stress) / 17, calculator.CalculateExtraHeight(2.0, 1.5), 9);
+            Assert.Equal(-5 + stress / (1.2 * 9.81), calculator.CalculateHeadOfPLLine(1.2), 9);
+        }
     }
 }
