@@ -1116,7 +1116,12 @@ namespace Quarovan.Geotechnics.WaternetCreator
                     validations.Add(BuildErrorValidationResultForThis("SlopeOfHead2TooSteep"));
                 }
 
-                validations.AddRange( ValidateAquifers() );
+                // The aquifer checks need a 2D profile; a 1D profile alone is checked by
+                // ValidateSoilProfile.
+                if (SoilProfile2D != null)
+                {
+                    validations.AddRange( ValidateAquifers() );
+                }
             }
 
             return validations.ToArray();

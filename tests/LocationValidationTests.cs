@@ -34,6 +34,12 @@ namespace Quarovan.Geotechnics.WaternetCreator.Tests
 
             location.WaternetCreationMode = WaternetCreationMode.FillInWaternetValues;
             Assert.Empty(location.Validate());
+
+            // Only a 1D profile: there is no 2D profile whose aquifers could be checked.
+            location = Dike.CreateLocation();
+            location.SoilProfile1D = location.SoilProfile2D.GetSoilProfile1D(10);
+            location.SoilProfile2D = null;
+            Assert.Empty(location.Validate());
         }
 
         [Fact]
