@@ -156,7 +156,7 @@ namespace Quarovan.Geotechnics.WaternetCreator
                 // sand gives 2 and an error.
                 for (int i = 1; i < layers.Count; i++)
                 {
-                    if (layers[i].TopLevel > bottomAquiferLayer.TopLevel && layers[i].IsAquifer && layers[i].IsAquifer && !layers[i - 1].IsAquifer)
+                    if (layers[i].TopLevel > bottomAquiferLayer.TopLevel && layers[i].IsAquifer && !layers[i - 1].IsAquifer)
                     {
                         inbetweenAquiferCount++;
                     }
